@@ -650,6 +650,29 @@ namespace MibeRel
             // Cleanup has already run, so the finalizer does not need to run as well.
             GC.SuppressFinalize(this);
         }
+
+        // Unadvises every stored sink and releases the connection point, so a later add runs Init
+        // again. With no connection point held there is nothing to undo.
+        private void Dispose(bool disposing)
+        {
+            lock (this)
+            {
+                if (m_ConnectionPoint == null)
+                    return;
+
+                foreach (IActiveFormXEvents_SinkHelper iActiveFormXEventsSinkHelper in m_aEventSinkHelpers)
+                    m_ConnectionPoint.Unadvise(iActiveFormXEventsSinkHelper.m_dwCookie);
+
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                m_ConnectionPoint = null;
+                m_aEventSinkHelpers = null;
+            }
+        }
+
+        ~IActiveFormXEvents_EventProvider()
+        {
+            Dispose(false);
+        }
     }
 
     #endregion

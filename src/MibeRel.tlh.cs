@@ -173,6 +173,27 @@ namespace MibeRel {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(20)]
         public virtual extern void setPartsdata([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string PartsData);
+        
+        /// <summary>
+        /// The runtime routes these through the event provider named by IActiveFormXEvents_Event.
+        /// </summary>
+        public virtual extern event IActiveFormXEvents_OnActivateEventHandler OnActivate;
+        
+        public virtual extern event IActiveFormXEvents_OnClickEventHandler OnClick;
+        
+        public virtual extern event IActiveFormXEvents_OnCreateEventHandler OnCreate;
+        
+        public virtual extern event IActiveFormXEvents_OnDblClickEventHandler OnDblClick;
+        
+        public virtual extern event IActiveFormXEvents_OnDestroyEventHandler OnDestroy;
+        
+        public virtual extern event IActiveFormXEvents_OnDeactivateEventHandler OnDeactivate;
+        
+        public virtual extern event IActiveFormXEvents_OnKeyPressEventHandler OnKeyPress;
+        
+        public virtual extern event IActiveFormXEvents_OnPaintEventHandler OnPaint;
+        
+        public virtual extern event IActiveFormXEvents_OnRet2DEventEventHandler OnRet2DEvent;
     }
 
     /// <summary>
@@ -219,6 +240,16 @@ namespace MibeRel {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(20)]
         void setPartsdata([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string PartsData);
+    }
+    
+    /// <summary>
+    /// Coclass interface: it shares IActiveFormX's Guid, and CoClass lets "new FormMain3D()"
+    /// create a FormMain3DClass.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("1E57969E-B674-4478-B0E6-89B96D96EBB7")]
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    [System.Runtime.InteropServices.CoClassAttribute(typeof(FormMain3DClass))]
+    public interface FormMain3D : IActiveFormX, IActiveFormXEvents_Event {
     }
     
     /// <summary>
@@ -272,6 +303,33 @@ namespace MibeRel {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(8)]
         void OnRet2DEvent();
+    }
+    
+    /// <summary>
+    /// Managed view of the source interface. ComEventInterface names the provider that the
+    /// runtime creates with the viewer object when a handler is added.
+    /// </summary>
+    [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(IActiveFormXEvents), typeof(IActiveFormXEvents_EventProvider))]
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    public interface IActiveFormXEvents_Event {
+        event IActiveFormXEvents_OnActivateEventHandler OnActivate;
+        
+        event IActiveFormXEvents_OnClickEventHandler OnClick;
+        
+        event IActiveFormXEvents_OnCreateEventHandler OnCreate;
+        
+        event IActiveFormXEvents_OnDblClickEventHandler OnDblClick;
+        
+        event IActiveFormXEvents_OnDestroyEventHandler OnDestroy;
+        
+        event IActiveFormXEvents_OnDeactivateEventHandler OnDeactivate;
+        
+        event IActiveFormXEvents_OnKeyPressEventHandler OnKeyPress;
+        
+        event IActiveFormXEvents_OnPaintEventHandler OnPaint;
+        
+        event IActiveFormXEvents_OnRet2DEventEventHandler OnRet2DEvent;
     }
     /// <summary>
     /// Handler delegates are not exposed to COM. They exist only for managed subscribers, and their
