@@ -83,9 +83,9 @@ namespace MibeRel {
         /// the key before the control sees the result. With no handler the value goes back
         /// unchanged.
         /// </summary>
-        public void OnKeyPress(ref short a) {
+        public void OnKeyPress(ref short Key) {
             if ((this.m_OnKeyPressDelegate != null)) {
-                this.m_OnKeyPressDelegate(ref a);
+                this.m_OnKeyPressDelegate(ref Key);
             }
         }
         
