@@ -6,7 +6,7 @@ namespace MibeRel
 {
     #region IActiveFormXEvents_EventProvider class
 
-    internal sealed partial class IActiveFormXEvents_EventProvider : IActiveFormXEvents_Event, IDisposable
+    internal sealed class IActiveFormXEvents_EventProvider : IActiveFormXEvents_Event, IDisposable
     {
         // IConnectionPointContainer object.
         private IConnectionPointContainer m_ConnectionPointContainer;
