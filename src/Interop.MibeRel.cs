@@ -30,7 +30,7 @@ namespace MibeRel
             // Find the connection point.
             IConnectionPoint tempConnectionPoint = null;
             // IID of the outgoing event interface whose connection point is wanted.
-            Guid uid = new Guid("{90983646-CA7A-4048-8F3E-ED428C3437CA}");
+            Guid uid = typeof(IActiveFormXEvents).GUID;
             // If the object has no connection point for this IID, the failing HRESULT surfaces as
             // a COMException and the add that called Init fails before anything is advised.
             m_ConnectionPointContainer.FindConnectionPoint(ref uid, out tempConnectionPoint);
