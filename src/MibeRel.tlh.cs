@@ -143,7 +143,7 @@ namespace MibeRel {
         public virtual extern void set_Font([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.ComAliasName("stdole.IFontDisp")] ref  stdole.IFontDisp Value);
         
         /// <summary>
-        /// The model data goes across as a BSTR. The shown code does no validation, so the format
+        /// The model data goes across as a BSTR. This wrapper does no validation, so the format
         /// and any size limit are set by the control.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
